@@ -29,6 +29,8 @@ namespace ChangeExtDefaultApp
             // the opened file's path.
             commandKey.SetValue("", config.commandline);
             commandKey.Close();
+            openKey.Close();
+            fileTypeKey.Close();
 
             RegistryKey iconKey = Registry.ClassesRoot.CreateSubKey(config.fileType + "\\DefaultIcon");
             // Icon reference is "path,index", for example "C:\viewer.exe,0".
