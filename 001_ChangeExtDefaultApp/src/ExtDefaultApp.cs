@@ -40,9 +40,9 @@ namespace ChangeExtDefaultApp
 
         void RegisterFileType(string fileType, string extension)
         {
-            RegistryKey httpKey = Registry.ClassesRoot.CreateSubKey(extension);
-            httpKey.SetValue("", fileType);
-            httpKey.Close();
+            RegistryKey extensionKey = Registry.ClassesRoot.CreateSubKey(extension);
+            extensionKey.SetValue("", fileType);
+            extensionKey.Close();
         }
     }
 }
