@@ -12,14 +12,14 @@ namespace ChangeExtDefaultApp
             {
                 tmp += v + "\n";
             }
-            System.Windows.Forms.MessageBox.Show(tmp);
+            MessageBox.Show(tmp);
         }
 
         static void Main(string[] args)
         {
             if (args.Length != 2)
             {
-                System.Console.WriteLine("ChangeExtDefaultApp [ext] [app_path]");
+                Console.WriteLine("ChangeExtDefaultApp [ext] [app_path]");
                 return;
             }
 
